@@ -26,7 +26,7 @@ public class LevelMenuPrefabs : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		pInstance = null;
+		if( pInstance == this ) { pInstance = null; }
 		Destroy(gameObject);
 	}
 	
