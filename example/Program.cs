@@ -53,6 +53,7 @@ public static class Program
 	{
 		List<string> pSaid = new List<string>();
 		Action<string> Say = sStage => { if(!pSaid.Contains(sStage)) { pSaid.Add(sStage); Console.WriteLine(sStage); } };
+		Say("kept " + LevelMenuPrefabs.Get()?.gameObject.name + ", slot 0 " + LevelMenuPrefabs.GetPrefab(0)?.name);
 		for(int i = 0; i < 200 && Application.loadedLevelName == "Loading"; i++)
 		{
 			MonoBehaviour.StepFrame(0.1f);

@@ -91,8 +91,7 @@ public class LoadingTests : System.IDisposable
 	public void LevelMenuPrefabsKeepsTheFirstUntilItGoes()
 	{
 		Scene(0);
-		Assert.Equal(("LevelMenuPrefabs1", "LevelMenu1"), (LevelMenuPrefabs.Get().gameObject.name, LevelMenuPrefabs.GetPrefab(0).name));
-		Application.LoadLevel("MainMenu");
+		Assert.Contains("kept LevelMenuPrefabs1, slot 0 LevelMenu1", Run());
 		Assert.Null(LevelMenuPrefabs.GetPrefab(0));
 	}
 
