@@ -82,6 +82,7 @@ public class LoadingMenu : MonoBehaviour
 		pSpriteBlackSquare.transform.localPosition = new Vector3(0.0f,0.0f,5.0f);
 		// Start fully black, so the scene fades in before the gauge moves.
 		SetAlpha(1);
+		m_fStartTime = Time.time;
 		
 		m_bIsAnimButtonDone = false;
 		m_bIsStartButtonPushed = false;
